@@ -11,8 +11,6 @@ using System.Runtime.InteropServices;
 
 using NETCommon;
 using NETCommon.UI;
-using NETCommon.UI.Utils;
-using NETCommon.Utils;
 
 using FCpro_CL.Properties;
 

@@ -96,7 +96,7 @@ namespace FCProConvert
         /// All outputs stay empty or zero when no client can be made; the failure is written to the
         /// log.
         /// </summary>
-        public void GetServerVersion(out string serverVersion, out int availablePages, out int avgSec)
+        public void GetServerVersion(ref string serverVersion, ref int availablePages, ref int avgSec)
         {
             string outError = "";
             serverVersion = "";
