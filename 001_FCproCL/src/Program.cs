@@ -270,7 +270,7 @@ namespace FCpro_CL
       }
 
       int processedCount = 0;
-      string[] extensions = manager.GetExtensions(Config.Profile);
+      string[] extensions = manager.GetExtensions(manager.Profile.Length > 0 ? manager.Profile : Config.Profile);
 
       manager.Start();
 
@@ -372,7 +372,7 @@ namespace FCpro_CL
           {
             string subDir = "";
 
-            int p = inDir.LastIndexOf('\\');
+            int p = inDir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             if (p > 0)
               subDir = inDir.Substring(p + 1);
 
@@ -596,7 +596,7 @@ namespace FCpro_CL
       {
         if (itm.IndexOf('-') >= 0)
         {
-          int p = itm.LastIndexOf('\\');
+          int p = itm.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
           if (p > 0)
           {
             string s = itm.Substring(p + 1);

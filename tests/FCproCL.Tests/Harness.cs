@@ -16,12 +16,12 @@ namespace FCproCL.Tests
     public abstract class Harness : IDisposable
     {
         static readonly string Build = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-        static readonly string Root = Path.GetFullPath(Path.Combine(Build, "..", "..", "..", "..", ".."));
-        static readonly string Configuration = Path.GetFileName(Path.GetDirectoryName(Build));
+        internal static readonly string Root = Path.GetFullPath(Path.Combine(Build, "..", "..", "..", "..", ".."));
+        internal static readonly string Configuration = Path.GetFileName(Path.GetDirectoryName(Build));
         public static readonly string ExeFolder = Path.Combine(Root, "001_FCproCL", "bin", Configuration, "net48");
 
         protected readonly string Dir = Path.Combine(Path.GetTempPath(), "fcpro-test-" + Guid.NewGuid().ToString("N"));
-        readonly string settingsFile;
+        protected readonly string SettingsFile;
         readonly string savedSettings;
         protected readonly object Config;
 
@@ -29,8 +29,8 @@ namespace FCproCL.Tests
         {
             Directory.CreateDirectory(Dir);
             Config = Activator.CreateInstance(typeof(FCpro_CL.ConfigForm).Assembly.GetType("FCpro_CL.XmlAppConfig"), true);
-            settingsFile = Call("GetAppSettingsFilePath").Replace('\\', Path.DirectorySeparatorChar);
-            savedSettings = File.Exists(settingsFile) ? File.ReadAllText(settingsFile) : null;
+            SettingsFile = Call("GetAppSettingsFilePath").Replace('\\', Path.DirectorySeparatorChar);
+            savedSettings = File.Exists(SettingsFile) ? File.ReadAllText(SettingsFile) : null;
             Set("LOGpath", Dir);
             Set("LOGname", "log");
         }
@@ -64,7 +64,7 @@ namespace FCproCL.Tests
         /// </summary>
         protected int Run(params string[] args)
         {
-            Call("Save", settingsFile);
+            Call("Save", SettingsFile);
             Process p = Start(args);
             Assert.True(p.WaitForExit(120000), "FCpro-CL did not end");
             return (sbyte)p.ExitCode;
@@ -84,9 +84,9 @@ namespace FCproCL.Tests
         public virtual void Dispose()
         {
             if (savedSettings != null)
-                File.WriteAllText(settingsFile, savedSettings);
+                File.WriteAllText(SettingsFile, savedSettings);
             else
-                File.Delete(settingsFile);
+                File.Delete(SettingsFile);
             Directory.Delete(Dir, true);
         }
     }

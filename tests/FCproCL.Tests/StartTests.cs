@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace FCproCL.Tests
@@ -21,6 +22,52 @@ namespace FCproCL.Tests
             Set(setting, " ");
             Assert.Equal(code, Run("/showLog"));
             Assert.Contains(line + " >> Error code: " + code, Log);
+        }
+    
+        [Fact]
+        public void LogLinesAreCsvWithTheCommandLineFirstWhenAsked()
+        {
+            Set("WriteCommLine", 1);
+            Run("/src=" + Dir + "/x.doc", "/delete");
+            string[] lines = File.ReadAllLines(Path.Combine(Dir, "log.txt"));
+            Assert.Equal(2, lines.Length);
+            Assert.Matches("^\"\\[\\d{4}/\\d\\d/\\d\\d \\d\\d:\\d\\d:\\d\\d\\]\";\"/src=" + Dir + "/x.doc /delete \"$", lines[0]);
+            Assert.EndsWith(";\"File not found: " + Dir + "/x.doc >> Error code: -1\"", lines[1]);
+        }
+
+        [Fact]
+        public void NoArgumentsPrintsUsageAndWaitsForAKey()
+        {
+            using (var p = Start())
+            {
+                p.StandardInput.Write("q");
+                p.StandardInput.Flush();
+                string usage = p.StandardOutput.ReadToEnd();
+                Assert.True(p.WaitForExit(60000));
+                Assert.Equal(0, p.ExitCode);
+                foreach (string option in new[] { "/src=", "/dst=", "/in=", "/out=", "/err=", "/subfolder (", "/delete (", "/profile=", "/showProfile (", "/showLog (", "/config (" })
+                    Assert.Contains("\n" + option, usage);
+                Assert.Contains("/src=[\"]<file to convert>[\"]", usage);
+                Assert.EndsWith("are set with /config.\n", usage);
+            }
+        }
+
+        [Fact]
+        public void SecondStartEndsAtOnceWhileOneRuns()
+        {
+            // The first start stays in the message box that tells that the log cannot be opened.
+            Set("Url", "http://127.0.0.1:1/FileConverterProSOAP");
+            Call("Save", SettingsFile);
+            using (var first = Start("/showLog"))
+            {
+                for (int i = 0; i < 600 && Log == ""; i++)
+                    System.Threading.Thread.Sleep(100);
+                string log = Log;
+                Assert.Equal(0, Run("/src=" + Dir + "/nothere.doc"));
+                Assert.Equal(log, Log);
+                Assert.False(first.HasExited);
+                first.Kill();
+            }
         }
     }
 }
