@@ -22,7 +22,7 @@ namespace FCproCL.Tests
 
         protected readonly string Dir = Path.Combine(Path.GetTempPath(), "fcpro-test-" + Guid.NewGuid().ToString("N"));
         protected readonly string SettingsFile;
-        readonly string savedSettings;
+        protected readonly string SettingsBefore;
         protected readonly object Config;
 
         protected Harness()
@@ -30,7 +30,7 @@ namespace FCproCL.Tests
             Directory.CreateDirectory(Dir);
             Config = Activator.CreateInstance(typeof(FCpro_CL.ConfigForm).Assembly.GetType("FCpro_CL.XmlAppConfig"), true);
             SettingsFile = Call("GetAppSettingsFilePath").Replace('\\', Path.DirectorySeparatorChar);
-            savedSettings = File.Exists(SettingsFile) ? File.ReadAllText(SettingsFile) : null;
+            SettingsBefore = File.Exists(SettingsFile) ? File.ReadAllText(SettingsFile) : null;
             Set("LOGpath", Dir);
             Set("LOGname", "log");
         }
@@ -65,6 +65,14 @@ namespace FCproCL.Tests
         protected int Run(params string[] args)
         {
             Call("Save", SettingsFile);
+            return Launch(args);
+        }
+
+        /// <summary>
+        /// Runs FCpro-CL.exe with the settings file as it stands.
+        /// </summary>
+        protected static int Launch(params string[] args)
+        {
             Process p = Start(args);
             Assert.True(p.WaitForExit(120000), "FCpro-CL did not end");
             return (sbyte)p.ExitCode;
@@ -83,8 +91,8 @@ namespace FCproCL.Tests
 
         public virtual void Dispose()
         {
-            if (savedSettings != null)
-                File.WriteAllText(SettingsFile, savedSettings);
+            if (SettingsBefore != null)
+                File.WriteAllText(SettingsFile, SettingsBefore);
             else
                 File.Delete(SettingsFile);
             Directory.Delete(Dir, true);

@@ -1,4 +1,8 @@
+using System.Globalization;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Resources;
 using Xunit;
 
 namespace FCproCL.Tests
@@ -67,6 +71,34 @@ namespace FCproCL.Tests
                 Assert.Equal(log, Log);
                 Assert.False(first.HasExited);
                 first.Kill();
+            }
+        }
+    
+        [Fact]
+        public void LanguageChosenInTheSettingsIsAppliedAtStart()
+        {
+            // A culture folder beside the exe with a satellite assembly for its resources, listed
+            // third, after the OS default and English.
+            string folder = Path.Combine(ExeFolder, "fr-FR");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                AssemblyName name = new AssemblyName("FCpro-CL.resources") { CultureInfo = new CultureInfo("fr-FR"), Version = typeof(FCpro_CL.ConfigForm).Assembly.GetName().Version };
+                AssemblyBuilder satellite = System.AppDomain.CurrentDomain.DefineDynamicAssembly(name, AssemblyBuilderAccess.Save, folder);
+                IResourceWriter resources = satellite.DefineDynamicModule("FCpro-CL.resources.dll", "FCpro-CL.resources.dll").DefineResource("FCpro_CL.Properties.Resources.fr-FR.resources", "", ResourceAttributes.Public);
+                resources.AddResource("ERR_MISSING_FILE", "Fichier introuvable");
+                satellite.Save("FCpro-CL.resources.dll");
+
+                Set("Language", 2);
+                Assert.Equal(-1, Run("/src=" + Dir + "/x.doc"));
+                Assert.Contains("Fichier introuvable: " + Dir + "/x.doc", Log);
+                Set("Language", 1);
+                Assert.Equal(-1, Run("/src=" + Dir + "/y.doc"));
+                Assert.Contains("File not found: " + Dir + "/y.doc", Log);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
     }
