@@ -120,6 +120,19 @@ namespace FCproCL.Tests
             Assert.Equal(SettingsBefore, File.Exists(SettingsFile) ? File.ReadAllText(SettingsFile) : null);
         }
 
+        [Fact]
+        public void OpenButtonsCreateAMissingLogFileAndErrorFolder()
+        {
+            Field<TextBox>("txtLOGname").Text = "new";
+            Field<TextBox>("txtErrorFolder").Text = Path.Combine(Dir, "errors");
+            Click("btnOpenLOGfile_Click");
+            Click("btnOpenError_Click");
+            Assert.True(File.Exists(Path.Combine(Dir, "new.txt")));
+            Assert.True(Directory.Exists(Path.Combine(Dir, "errors")));
+            // Opening them fails under Mono 6.8 (no xdg-open); each failure is shown.
+            Assert.Equal(2, Boxes.Count);
+        }
+
         public override void Dispose()
         {
             form.Dispose();
