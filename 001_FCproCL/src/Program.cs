@@ -376,7 +376,7 @@ namespace FCpro_CL
             if (p > 0)
               subDir = inDir.Substring(p + 1);
 
-            string newOut = outPath + "\\" + subDir;
+            string newOut = outPath + System.IO.Path.DirectorySeparatorChar + subDir;
 
             try
             {

@@ -55,8 +55,10 @@ namespace FCproCL.Tests
             Write("in/a.txt", "a");
             Write("in/skip.doc", "b");
             Write("in/sub/deeper/c.txt", "c");
-            string output = Path.Combine(Dir, "out");
-            Assert.Equal(0, Run("/in=" + Path.Combine(Dir, "in"), "/out=" + output, "/subfolder"));
+            string output = Path.Combine(Dir, "out"), before = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Dir);
+            try { Assert.Equal(0, Run("/in=in", "/out=out", "/subfolder")); }
+            finally { Directory.SetCurrentDirectory(before); }
             PdfText(Path.Combine(output, "a.pdf"));
             PdfText(Path.Combine(output, "sub", "deeper", "c.pdf"));
             Assert.Equal(2, Directory.GetFiles(output, "*", SearchOption.AllDirectories).Length);
