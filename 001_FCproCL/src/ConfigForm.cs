@@ -225,9 +225,7 @@ namespace FCpro_CL
 
             Program.Config.Url = this.txtURL.Text.Trim();
             Program.Config.UserName = this.txtUserName.Text.Trim();
-            // The password is stored as typed, untrimmed. The other save and compare paths use the
-            // trimmed text.
-            Program.Config.Password = this.txtPassword.Text;
+            Program.Config.Password = this.txtPassword.Text.Trim();
             Program.Config.Profile = this.cmbProfile.Text;
             Program.Config.MaxPages = (int)this.updMaxPages.Value;
             Program.Config.Timeout = (int)this.updTimeout.Value;

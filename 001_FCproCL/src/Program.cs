@@ -121,7 +121,7 @@ namespace FCpro_CL
         }
         //Verify dst folder
         chs = System.IO.Path.GetInvalidPathChars();
-        itm = System.IO.Path.GetDirectoryName(dst);
+        itm = System.IO.Path.GetDirectoryName(dst) ?? dst;
         foreach (char ch in chs)
         {
           if (itm.IndexOf(ch) >= 0)
@@ -382,7 +382,11 @@ namespace FCpro_CL
             {
               System.IO.Directory.CreateDirectory(newOut);
             }
-            catch { }
+            catch (Exception e)
+            {
+              manager.AddLogLine(FCpro_CL.Properties.Resources.ERR_FOLDER_PATH + " <<out>>: " + newOut + " >> " + Properties.Resources.CODE_ERROR_MSG + ": -8 >> " + e.Message);
+              continue;
+            }
             count += ProcessInputDir(manager, inDir, newOut, extensions, processSubfolder, toDelete);
           }
         }
@@ -448,8 +452,10 @@ namespace FCpro_CL
       {
         System.IO.File.WriteAllText(p, s);
       }
-      catch
+      catch (Exception e)
       {
+        MessageBox.Show(e.Message);
+        return;
       }
 
       try

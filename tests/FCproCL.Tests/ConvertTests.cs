@@ -90,6 +90,7 @@ namespace FCproCL.Tests
             Assert.Contains("No file with an extension that the profile takes was given", Log);
             Set("Url", "https://127.0.0.1:1/FileConverterProSOAP");
             Assert.Equal(-7, Run("/src=" + src));
+            Assert.Equal(-7, Run("/src=" + src, "/dst=/"));
         }
 
         [Fact]
