@@ -102,7 +102,7 @@ namespace FCProConvert
         public bool ToDelete
         {
             get { return toDelete; }
-            set { toDelete = true; }
+            set { toDelete = value; }
         }
 
         public string Error
@@ -238,12 +238,12 @@ namespace FCProConvert
                     status = jobStatus.error;
                     manager.JobError = JobError.ERR_TIMEOUT_UPLOAD;
                     AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD + " >> " + Resources.ERR_TIMEOUT + " (" + manager.TimeOut.ToString() + " min.) >> " + Resources.CODE_ERROR_MSG + ": " + (-102));
-                    if (id != null)
+                    if (id != null && id.Length > 0)
                         client.CancelJob(id);
                     manager.MoveErrorFile(fileName);
 
                     if (client != null)
-                        client.Close();
+                        client.Abort();
 
                     if (cancelling)
                         cancelled = true;
@@ -263,13 +263,20 @@ namespace FCProConvert
                 // runs, marks the job cancelled and flushes the log.
                 Thread.ResetAbort();
             }
-            catch
+            catch (Exception ex)
             {
+                status = jobStatus.error;
+                manager.JobError = JobError.ERR_UPLOAD;
+                AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD + " >> " + Utils.GetExceptionMessage(ex) + " >> " + Resources.CODE_ERROR_MSG + ": " + (-101));
+                manager.MoveErrorFile(fileName);
             }
             finally
             {
                 if (client != null)
-                    client.Close();
+                    if (client.State == CommunicationState.Faulted)
+                        client.Abort();
+                    else
+                        client.Close();
             }
 
             // Cancelled is set only after the client is closed, so a watcher that sees it can
@@ -386,7 +393,10 @@ namespace FCProConvert
             finally
             {
                 if (client != null)
-                    client.Close();
+                    if (client.State == CommunicationState.Faulted)
+                        client.Abort();
+                    else
+                        client.Close();
             }
 
 

@@ -132,9 +132,10 @@ namespace FCProConvert
             }
             while (true)
             {
+                FileJob job = null;
                 try
                 {
-                    FileJob job = NextJob();
+                    job = NextJob();
                     if (job != null)
                     {
                         //upload
@@ -160,7 +161,7 @@ namespace FCProConvert
                                         if (now > job.EndTime)
                                         {
                                             jobError = JobError.ERR_TIMEOUT_UPLOAD;
-                                            if (job.Id != null)
+                                            if (job.Id != null && job.Id.Length > 0)
                                             {
                                                 client.CancelJob(job.Id);
                                             }
@@ -186,13 +187,11 @@ namespace FCProConvert
                                 {
                                     AddLogLine(Resources.ERR_PRC_FILE + ": " + job.FileName + " >> " + e.Message);
                                     job.Status = FileJob.jobStatus.error;
-                                    // job.Id is trimmed without a null check, unlike the checks
-                                    // above, so a job that failed before getting an Id throws here
-                                    // into the outer catch.
+                                    // job.Id stays empty until the upload has succeeded, so a job
+                                    // that failed before getting an Id sends no cancel.
                                     if (job.Id.Trim().Length > 0)
                                     {
                                         client.CancelJob(job.Id);
-                                        CancelFCJobs();
                                     }
                                 }
                             }
@@ -358,6 +357,9 @@ namespace FCProConvert
                     AddLogLine(Resources.PRC_ERRS + ": " + (JobError.ERR_UNKNOWN).ToString() + " >> " + ((int)JobError.ERROR_FILE_CONVERT).ToString() + " >> " + e.Message);
                     FlushLog();
                     jobError = JobError.ERR_UNKNOWN;
+                    if (job != null)
+                        lock (jobs)
+                            jobs.Remove(job.FileName.ToLower());
                 }
             }
         }
@@ -397,7 +399,7 @@ namespace FCProConvert
 
         /// <summary>
         /// Background loop that sends queued cancel requests one at a time every 200 ms until Stop
-        /// sets stopping; setting stopped then lets Stop return.
+        /// sets stopping and the queue is empty; setting stopped then lets Stop return.
         /// </summary>
         private void CancelFCJobs()
         {
@@ -405,18 +407,19 @@ namespace FCProConvert
             CancelClient = GetService(url, userName, password, out outError);
             while (true)
             {
-                if (stopping) break;
+                if (stopping && (idsToCancel.Count == 0 || cancelClient == null)) break;
                 Thread.Sleep(200);
-                // idsToCancel is read and trimmed here without a lock while Stop and the cancel
-                // methods add to it from other threads.
                 if (idsToCancel.Count > 0)
                 {
                     // If the cancel client could not be created, requests stay queued and are
                     // never sent.
                     if (cancelClient != null)
                     {
-                        cancelClient.CancelJob(idsToCancel[0]);
-                        idsToCancel.RemoveAt(0);
+                        lock (idsToCancel)
+                        {
+                            cancelClient.CancelJob(idsToCancel[0]);
+                            idsToCancel.RemoveAt(0);
+                        }
                     }
                 }
             }
@@ -475,14 +478,17 @@ namespace FCProConvert
                 logLines.Clear();
             }
             // Retries every 500 ms until the append succeeds, for example while another process
-            // holds the log file; if the path can never be written, this loops forever and blocks
-            // the caller.
+            // holds the log file; a missing log folder ends the retries and drops the lines.
             while(true)
             {
                 try
                 {
                     string logFilePath = GetLogFilePath();
                     File.AppendAllText(logFilePath, s);
+                }
+                catch (DirectoryNotFoundException)
+                {
+                    break;
                 }
                 catch 
                 {
@@ -525,6 +531,10 @@ namespace FCProConvert
                 {
                     string logFilePath = GetLogFilePath();
                     File.AppendAllText(logFilePath, s);
+                }
+                catch (DirectoryNotFoundException)
+                {
+                    break;
                 }
                 catch
                 {
@@ -577,7 +587,6 @@ namespace FCProConvert
         public void Stop()
         {
             cancelling = true;
-            stopping = true;
             if (CancelledChanged != null)
                 CancelledChanged(true);
 
@@ -595,8 +604,10 @@ namespace FCProConvert
                 foreach (FileJob job in jobList)
                 {
                     job.Cancelling = true;
-                    idsToCancel.Add(job.Id);
+                    lock (idsToCancel)
+                        idsToCancel.Add(job.Id);
                 }
+                stopping = true;
                 foreach (FileJob job in jobList)
                 {
                     // Waits while a job reports Cancelled; a job that never leaves that state
@@ -653,7 +664,8 @@ namespace FCProConvert
                 foreach (FileJob job in jobList)
                 {
                     job.Cancelling = true;
-                    idsToCancel.Add(job.Id);
+                    lock (idsToCancel)
+                        idsToCancel.Add(job.Id);
                     AddLogLine(Resources.INFO_CANCELED + ": " + job.FileName);
                 }
                 foreach (FileJob job in jobList)
@@ -714,7 +726,8 @@ namespace FCProConvert
                 foreach (FileJob job in jobList)
                 {
                     job.Cancelling = true;
-                    idsToCancel.Add(job.Id);
+                    lock (idsToCancel)
+                        idsToCancel.Add(job.Id);
                     AddLogLine(Resources.INFO_CANCELED + ": " + job.FileName + " >> " + Resources.ERR_TIMEOUT);
                 }
                 foreach (FileJob job in jobList)
@@ -955,6 +968,7 @@ namespace FCProConvert
                     EngineSetts engine = new EngineSetts(es);
                     list.Add(engine);
                 }
+                client.Close();
 			}
 			catch(Exception e)
 			{
@@ -1039,9 +1053,8 @@ namespace FCProConvert
                         client = new FileConverterProService2Client(configurationName);
                         client.Endpoint.Address = new System.ServiceModel.EndpointAddress(url);
                         // The span is built as (hours, minutes, seconds) from timeOut minutes: 100
-                        // gives 1 h 40 min plus 1 s, because the seconds argument is timeOut / 60
-                        // % 60.
-                        TimeSpan timeout = new TimeSpan(timeOut/60, timeOut % 60, timeOut / 60%60);
+                        // gives 1 h 40 min.
+                        TimeSpan timeout = new TimeSpan(timeOut/60, timeOut % 60, 0);
                         client.Endpoint.Binding.SendTimeout = timeout;
                         client.Endpoint.Binding.ReceiveTimeout = timeout;
                         client.ClientCredentials.UserName.UserName = userName;
@@ -1063,6 +1076,8 @@ namespace FCProConvert
             }
             catch (Exception e)
             {
+                if (client != null)
+                    client.Abort();
                 client = null;
                 jobError = JobError.ERR_CONNECT;
                 outError = Resources.ERR_CONNECTION + ": " + e.Message;
@@ -1093,8 +1108,8 @@ namespace FCProConvert
                 client = new FileConverterProService2Client(configurationName);
                 client.Endpoint.Address = new System.ServiceModel.EndpointAddress(url);
                 // Same (hours, minutes, seconds) split of timeOut minutes as in GetService: 100
-                // gives 01:40:01, since timeOut / 60 % 60 lands in the seconds slot.
-                TimeSpan timeout = new TimeSpan(timeOut/60, timeOut % 60, timeOut / 60%60);
+                // gives 01:40:00.
+                TimeSpan timeout = new TimeSpan(timeOut/60, timeOut % 60, 0);
                 client.Endpoint.Binding.SendTimeout = timeout;
                 client.Endpoint.Binding.ReceiveTimeout = timeout;
                 if (addUser)

@@ -53,6 +53,29 @@ namespace FCproCL.Tests
         }
 
         [Fact]
+        public void FailedJobsLeaveTheQueue()
+        {
+            // A source file removed before its upload ran.
+            manager.AddFiles(new[] { Path.Combine(dir, "gone.txt") }, dir, false);
+            manager.Start();
+            for (int i = 0; i < 300 && manager.GetJobsCount() > 0; i++)
+                Thread.Sleep(100);
+            Assert.Equal(0, manager.GetJobsCount());
+            Assert.NotEqual(JobError.SUCCESS, manager.JobError);
+
+            // A server that cannot be reached: the upload and then the status call fail.
+            JobsManager offline = new JobsManager("http://127.0.0.1:1/FileConverterProSOAP", "admin", "secret", 10, 1);
+            offline.LOGFilepath = manager.LOGFilepath;
+            offline.ErrorFolder = Path.Combine(dir, "err");
+            offline.AddFiles(new[] { Write("a.txt", "a") }, dir, false);
+            offline.Start();
+            for (int i = 0; i < 300 && offline.GetJobsCount() > 0; i++)
+                Thread.Sleep(100);
+            Assert.Equal(0, offline.GetJobsCount());
+            Assert.True(File.Exists(Path.Combine(dir, "err", "a.txt")));
+        }
+
+        [Fact]
         public void CancelsEmptyTheQueue()
         {
             string a = Write("a.txt", "a");

@@ -37,6 +37,8 @@ namespace FCproCL.Tests
             Assert.Equal(2, lines.Length);
             Assert.Matches("^\"\\[\\d{4}/\\d\\d/\\d\\d \\d\\d:\\d\\d:\\d\\d\\]\";\"/src=" + Dir + "/x.doc /delete \"$", lines[0]);
             Assert.EndsWith(";\"File not found: " + Dir + "/x.doc >> Error code: -1\"", lines[1]);
+            Set("LOGpath", Path.Combine(Dir, "nofolder"));
+            Assert.Equal(-1, Run("/src=" + Dir + "/x.doc"));
         }
 
         [Fact]
