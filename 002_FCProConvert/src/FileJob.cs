@@ -169,7 +169,7 @@ namespace FCProConvert
 
             if (client == null)
             {
-                AddLogLine(Resources.ERR_CONNECTION + " - " + FileName + " >> " + Resources.CODE_ERROR_MSG + ": " + (-100));
+                AddLogLine(Resources.ERR_CONNECTION + " - " + FileName + " >> " + Resources.CODE_ERROR_MSG + ": " + ((int)JobError.ERR_CONNECT).ToString());
                 manager.FlushLog();
                 manager.jobError = JobError.ERR_CONNECT;
 
@@ -201,7 +201,7 @@ namespace FCProConvert
                         {
                             status = jobStatus.error;
                             manager.JobError = JobError.ERR_UPLOAD;
-                            AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD + " >> " + Resources.CODE_ERROR_MSG + ": " + (-101));
+                            AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD + " >> " + Resources.CODE_ERROR_MSG + ": " + ((int)JobError.ERR_UPLOAD).ToString());
                             manager.MoveErrorFile(fileName);
 
                             if (client != null)
@@ -215,7 +215,7 @@ namespace FCProConvert
                         {
                             status = jobStatus.error;
                             manager.JobError = JobError.ERR_UPLOAD;
-                            AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD_PG0 + " >> " + Resources.CODE_ERROR_MSG + ": " + (-101));
+                            AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD_PG0 + " >> " + Resources.CODE_ERROR_MSG + ": " + ((int)JobError.ERR_UPLOAD).ToString());
                             // The service accepted the file but reported no pages, so the job it
                             // created is cancelled there before the source file is moved aside.
                             if (result.JobGuid != null && result.JobGuid.Length > 0)
@@ -237,7 +237,7 @@ namespace FCProConvert
                 {
                     status = jobStatus.error;
                     manager.JobError = JobError.ERR_TIMEOUT_UPLOAD;
-                    AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD + " >> " + Resources.ERR_TIMEOUT + " (" + manager.TimeOut.ToString() + " min.) >> " + Resources.CODE_ERROR_MSG + ": " + (-102));
+                    AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD + " >> " + Resources.ERR_TIMEOUT + " (" + manager.TimeOut.ToString() + " min.) >> " + Resources.CODE_ERROR_MSG + ": " + ((int)JobError.ERR_TIMEOUT_UPLOAD).ToString());
                     if (id != null && id.Length > 0)
                         client.CancelJob(id);
                     manager.MoveErrorFile(fileName);
@@ -267,7 +267,7 @@ namespace FCProConvert
             {
                 status = jobStatus.error;
                 manager.JobError = JobError.ERR_UPLOAD;
-                AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD + " >> " + Utils.GetExceptionMessage(ex) + " >> " + Resources.CODE_ERROR_MSG + ": " + (-101));
+                AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_UPLOAD + " >> " + Utils.GetExceptionMessage(ex) + " >> " + Resources.CODE_ERROR_MSG + ": " + ((int)JobError.ERR_UPLOAD).ToString());
                 manager.MoveErrorFile(fileName);
             }
             finally
@@ -295,7 +295,7 @@ namespace FCProConvert
             {
                 status = jobStatus.error;
                 manager.JobError = JobError.ERR_CONNECT;
-                AddLogLine(Resources.ERR_CONNECTION + " (" + endPointError + ") - " + FileName + " >> " + Resources.CODE_ERROR_MSG + ": " + (-100));
+                AddLogLine(Resources.ERR_CONNECTION + " (" + endPointError + ") - " + FileName + " >> " + Resources.CODE_ERROR_MSG + ": " + ((int)JobError.ERR_CONNECT).ToString());
                 manager.FlushLog();
                 return;
             }
@@ -326,7 +326,7 @@ namespace FCProConvert
                     {
                         status = jobStatus.error;
                         manager.JobError = JobError.ERR_DOWNLOAD;
-                        AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_DOWNLOAD + " >> " + Resources.CODE_ERROR_MSG + ": " + (-105));
+                        AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_DOWNLOAD + " >> " + Resources.CODE_ERROR_MSG + ": " + ((int)JobError.ERR_DOWNLOAD).ToString());
 
                         if (client != null)
                             client.Close();
@@ -368,7 +368,7 @@ namespace FCProConvert
                     error = Resources.ERR_DOWNLOAD;
 
                     String exMsg = Utils.GetExceptionMessage(ex);
-                    AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_DOWNLOAD + " >> " + result.JobGuid + "-> " + exMsg + " >> " + Resources.CODE_ERROR_MSG + ": " + (-105));
+                    AddLogLine(Resources.ERR_PRC_FILE + ": " + fileName + " >> " + Resources.ERR_DOWNLOAD + " >> " + result.JobGuid + "-> " + exMsg + " >> " + Resources.CODE_ERROR_MSG + ": " + ((int)JobError.ERR_DOWNLOAD).ToString());
 
                     if (client != null)
                         client.Close();
