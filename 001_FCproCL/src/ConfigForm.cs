@@ -311,7 +311,7 @@ namespace FCpro_CL
             this.txtLOGname.Text = Program.Config.LOGname;
             if (this.txtLOGname.Text.Trim().Length == 0)
                 this.txtLOGname.Text = "LOG";
-            this.cbAddCommLine.Checked = Program.Config.WriteCommLine == 1 ? true : false;
+            this.cbAddCommLine.Checked = Program.Config.WriteCommLine == 1;
 
             this.EnableControls();
         }

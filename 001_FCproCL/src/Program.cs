@@ -315,7 +315,7 @@ namespace FCpro_CL
 
       manager.FlushLog();
       manager.Stop();
-      return (int)ret;
+      return ret;
     }
 
     static void ProcessOutput(FCProConvert.JobsManager manager, List<string> files, string dirOut, bool toDelete)
@@ -562,9 +562,7 @@ namespace FCpro_CL
         {
           if (Config.Language < languages.Count)
           {
-            string s;
-            s = "en-US";
-            s = languages[Config.Language].Culture.Name;
+            string s = languages[Config.Language].Culture.Name;
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(s);
             System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(s);
           }

@@ -56,13 +56,11 @@ namespace FCpro_CL
     {
       get
       {
-        string s = WebService["Password"].StringValue;
-        return crypt.Decrypt(s);       
+        return crypt.Decrypt(WebService["Password"].StringValue);
       }
       set
       {
-        string s = value;
-        WebService["Password"].StringValue = crypt.Crypt(s);
+        WebService["Password"].StringValue = crypt.Crypt(value);
       }
     }
 
@@ -220,9 +218,7 @@ namespace FCpro_CL
 
     public string GetAppSettingsFilePath()
     {
-      string folder = GetAppSettingsPath();
-      string file = folder + "\\FCpro-CLSettings.xml";
-      return file;
+      return GetAppSettingsPath() + "\\FCpro-CLSettings.xml";
     }
 
     public string GetLOGPath()

@@ -358,8 +358,7 @@ namespace FCProConvert
                         // An existing PDF is never overwritten; report.docx becomes report.pdf, or
                         // another free name if that exists.
                         destName = NETCommon.Shell.FileName.GetUniquePath(destName);
-                        byte[] outputpdf = downdata;
-                        File.WriteAllBytes(destName, outputpdf);
+                        File.WriteAllBytes(destName, downdata);
                     }
                 }
                 catch(Exception ex)

@@ -44,7 +44,7 @@ namespace FCProConvert
 
         public string LOGFilepath
         {
-            get { string path = GetLogFilePath(); return path; }
+            get { return GetLogFilePath(); }
             set { logFilepath = value; }
         }
 
@@ -509,9 +509,7 @@ namespace FCProConvert
             string lineDate = line.Substring(0, i);
             string lineVal = line.Substring(i + 2);
             lineVal = lineVal.Replace("\r\n", "");
-            string csvValue;
-            csvValue = "\"" + lineDate + "\";\"" + lineVal + "\"\r\n";
-            return csvValue;
+            return "\"" + lineDate + "\";\"" + lineVal + "\"\r\n";
         }
 
         public void FlushLogCSV()
@@ -919,9 +917,8 @@ namespace FCProConvert
         private string ToLine(FileJob job)
         {
             string separator = "\t";
-            string[] arr = new string[] { job.Id, job.FileName, job.ToDelete?true.ToString():false.ToString() };
-            string s = String.Join(separator, arr);
-            return s;
+            string[] arr = new string[] { job.Id, job.FileName, job.ToDelete.ToString() };
+            return String.Join(separator, arr);
         }
 
         /// <summary>
