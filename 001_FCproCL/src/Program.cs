@@ -84,7 +84,7 @@ namespace FCpro_CL
 
       FCProConvert.JobsManager manager = new FCProConvert.JobsManager(Config.Url, Config.UserName, Config.Password, Config.Timeout, Config.Threads);
       manager.LogAsCsv = true;
-      manager.LOGFilepath = Config.GetLOGPath();
+      manager.LOGFilepath = Config.GetLOGFilePath();
       string cmdLine = "";
       foreach (string arg in args)
         cmdLine += arg + " ";
@@ -470,11 +470,11 @@ namespace FCpro_CL
 
     public static FCProConvert.EngineSetts CurrentProfileSetts(string profileName)
     {
-      foreach (FCProConvert.EngineSetts var in profiles)
+      foreach (FCProConvert.EngineSetts setts in profiles)
       {
-        if (profileName.ToLower() == var.ToString().ToLower())
+        if (profileName.ToLower() == setts.ToString().ToLower())
         {
-          return var;
+          return setts;
         }
       }
       return null;
@@ -492,11 +492,11 @@ namespace FCpro_CL
     {
       IntPtr ptr = GetForegroundWindow();
 
-      int u;
+      int processId;
 
-      GetWindowThreadProcessId(ptr, out u);
+      GetWindowThreadProcessId(ptr, out processId);
 
-      System.Diagnostics.Process process = System.Diagnostics.Process.GetProcessById(u);
+      System.Diagnostics.Process process = System.Diagnostics.Process.GetProcessById(processId);
 
       if (process.ProcessName == "cmd")    //Is Console Redirected?
         AttachConsole(process.Id);

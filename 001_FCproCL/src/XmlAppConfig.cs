@@ -221,7 +221,7 @@ namespace FCpro_CL
       return GetAppSettingsPath() + "\\FCpro-CLSettings.xml";
     }
 
-    public string GetLOGPath()
+    public string GetLOGFilePath()
     {
       if (LOGpath == null)
         LOGpath = "";
