@@ -495,7 +495,6 @@ namespace FCpro_CL
                         break;
                     }
                     catch { }
-                    finally { }
                 } while (++attempts < 100);
             }
 
@@ -521,7 +520,6 @@ namespace FCpro_CL
                 Directory.CreateDirectory(txtErrorFolder.Text.Trim());
             }
             catch { }
-            finally { }
 
 
             try

@@ -279,7 +279,7 @@ namespace FCpro_CL
       lst = new List<string>();
       if (src.Trim().Length > 0)
       {
-        if (System.IO.File.Exists(src) && System.IO.File.Exists(src))
+        if (System.IO.File.Exists(src))
         {
           string ext = System.IO.Path.GetExtension(src).ToLower().TrimStart(new char[] { '.' });
           if (IsAllowedExt(ext, extensions))

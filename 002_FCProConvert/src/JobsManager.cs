@@ -81,7 +81,6 @@ namespace FCProConvert
             if (jobErrorID == JobError.SUCCESS) return Resources.SUCCESS_FILE;
             if (jobErrorID == JobError.ERR_CONNECT) return Resources.ERR_CONNECTION;
             if (jobErrorID == JobError.ERR_UPLOAD) return Resources.ERR_UPLOAD;
-            if (jobErrorID == JobError.ERR_UPLOAD) return Resources.ERR_UPLOAD;
             if (jobErrorID == JobError.ERR_TIMEOUT_UPLOAD) return Resources.ERR_TIMEOUT;
             if (jobErrorID == JobError.ERR_TIMEOUT_DOWNLOAD) return Resources.ERR_TIMEOUT;
             if (jobErrorID == JobError.ERR_TIMEOUT) return Resources.ERR_TIMEOUT;
